@@ -173,7 +173,7 @@ public class GameController: StateMachineObject {
             Debug.Log("tag found: (" + tag + ")");
 
             // split tags by :, first is descriptor, second is value
-            string[] parsedTags = tag.Split(":"[0]);
+            string[] parsedTags = tag.Trim().Split(":"[0]);
             // Only the text between the first and second colon is used, so "a:b:c" reads as value
             // "b".
             string value = parsedTags[1]; 
