@@ -168,7 +168,7 @@ public class GameController: StateMachineObject {
 
     // tags can also accept one parameter
     private void ProcessTags(List<string> tags, GameObject target = null) {
-        // Each tag needs the form "name:value"; a tag without a colon throws on parsedTags[1].
+        // Each tag has the form "name:value"; a tag without a colon gets an empty value.
         foreach(string tag in tags) {
             Debug.Log("tag found: (" + tag + ")");
 
@@ -176,10 +176,12 @@ public class GameController: StateMachineObject {
             string[] parsedTags = tag.Trim().Split(":"[0]);
             // Only the text between the first and second colon is used, so "a:b:c" reads as value
             // "b".
-            string value = parsedTags[1]; 
+            string value = parsedTags.Length > 1 ? parsedTags[1] : ""; 
             switch(parsedTags[0]) {
                 // anchors will set position first, then if there's another direction shift it.
                 case "anchor":
+                    if(target == null)
+                        break;
                     // The check uses a scene-wide Find while the parent comes from AM, so the name
                     // must resolve in both.
                     if(GameObject.Find(value) == null) {
@@ -187,8 +189,8 @@ public class GameController: StateMachineObject {
                         break;
                     }
 
-                    // Story-line tags pass no target, so anchor, shift and controller tags only
-                    // work on choice tags.
+                    // Story-line tags pass no target, so anchor, shift and controller tags are
+                    // skipped there and only work on choice tags.
                     target.transform.SetParent(AM.GetAnchorByName(value).transform, false);
                     break;
                 case "color":
@@ -200,6 +202,8 @@ public class GameController: StateMachineObject {
                     break;
 
                 case "shift":
+                    if(target == null)
+                        break;
                     value = value.ToLower();
                     Debug.Log("shift: " + value);
                     // Shifts add 10 world units once per tag, after any anchor placement, since
@@ -217,6 +221,8 @@ public class GameController: StateMachineObject {
                     break;
                 
                 case "newController":
+                    if(target == null)
+                        break;
                     value = value.ToLower();
                     if(value == "unclickable") {
                         // Destroy is deferred to the end of the frame, so both controllers exist
@@ -227,6 +233,8 @@ public class GameController: StateMachineObject {
                     break;
                 
                 case "addController":
+                    if(target == null)
+                        break;
                     value = value.ToLower();
                     if(value == "scalebigloop")
                         target.AddComponent(typeof(ScaleBigLoopController));
@@ -274,11 +282,10 @@ public class GameController: StateMachineObject {
 
             // split up the text between prefab name and tags
             int tagsStart = choice.text.IndexOf("((");
-            // Choice text must contain "(("; without it IndexOf gives -1 and the whole text
-            // becomes the tags. Tags are comma separated, e.g. "Cup((anchor:Left, shift:up" gives
-            // prefab "Cup" and two tags.
-            string[] choiceTags = choice.text.Substring(tagsStart + 2).Trim().Split(',');
-            string choiceText = choice.text.Substring(0, tagsStart).Trim();
+            // Without "((" the whole text is the prefab name and there are no tags. Tags are comma
+            // separated, e.g. "Cup((anchor:Left, shift:up" gives prefab "Cup" and two tags.
+            string[] choiceTags = tagsStart < 0 ? new string[0] : choice.text.Substring(tagsStart + 2).Trim().Split(',');
+            string choiceText = (tagsStart < 0 ? choice.text : choice.text.Substring(0, tagsStart)).Trim();
 
             ProcessChoice(choice.index, choiceText, choiceTags);
         }

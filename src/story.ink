@@ -1,7 +1,7 @@
 Rain taps on the window. #music:low
 The room smells of old paper. #color:grey
 Someone left a few things on the table. #music:Medium #size:large
-You feel watched. #mood:uneasy
+You feel watched. #mood:uneasy #anchor:Left #shiver
 -> table
 == table ==
 Which one do you take? #music:HIGH
@@ -9,7 +9,7 @@ Which one do you take? #music:HIGH
     The tea went cold long ago.
     -> table
 * [Book((anchor:Right, newController:unclickable] -> table
-* [Vase((anchor:Attic] -> table
+* [Vase] -> table
 * [Clock((shift:down, addController:scalebigloop]
     The clock stops. You may leave now. #music:silent
     -> END
