@@ -1,7 +1,7 @@
 Rain taps on the window. #music:low
 The room smells of old paper. #color:grey
 Someone left a few things on the table. #music:Medium #size:large
-You feel watched. #mood:uneasy #anchor:Left #shiver
+You feel watched. #mood:uneasy #anchor:Left #shift:up #newController:unclickable #addController:steam #shiver
 -> table
 == table ==
 Which one do you take? #music:HIGH
